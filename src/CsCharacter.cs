@@ -668,10 +668,8 @@ public class CsCharacter : MonoBehaviour
 					arrow.transform.localScale = new Vector2(-0.25f, 0.2f);
 				}
 				
-				// The damage is set on the prefab after Instantiate, so this arrow gets the value
-				// left by the previous shot.
-				Instantiate(arrow, transform.position, Quaternion.identity);
 				arrow.GetComponent<CsArrow>()._damage = _str;
+				Instantiate(arrow, transform.position, Quaternion.identity);
 			}
 			else
 			{	
