@@ -253,6 +253,20 @@ namespace UnityEngine
 			Time.deltaTime = Time.timeScale / 60f;
 			_time += Time.deltaTime;
 			_frame++;
+			StartNew();
+			foreach (MonoBehaviour mb in Behaviours())
+				if (mb._started && mb.enabled && !mb._destroyed && mb.gameObject.activeInHierarchy) Call(mb, Method(mb.GetType(), "Update", 0), null);
+			foreach (Timer t in _timers.Where(t => t.due <= _time + 1e-6).OrderBy(t => t.due).ToArray())
+				if (_timers.Remove(t) && !t.owner._destroyed) t.act();
+			Resume(false);
+			StartNew();
+			Physics();
+			EndOfFrame();
+		}
+
+		/// <summary>Start for the scripts that haven't started; as in Unity, before their first Update or trigger.</summary>
+		static void StartNew()
+		{
 			for (bool any = true; any; )
 			{
 				any = false;
@@ -262,13 +276,6 @@ namespace UnityEngine
 					Call(mb, Method(mb.GetType(), "Start", 0), null);
 				}
 			}
-			foreach (MonoBehaviour mb in Behaviours())
-				if (mb._started && mb.enabled && !mb._destroyed && mb.gameObject.activeInHierarchy) Call(mb, Method(mb.GetType(), "Update", 0), null);
-			foreach (Timer t in _timers.Where(t => t.due <= _time + 1e-6).OrderBy(t => t.due).ToArray())
-				if (_timers.Remove(t) && !t.owner._destroyed) t.act();
-			Resume(false);
-			Physics();
-			EndOfFrame();
 		}
 
 		static void EndOfFrame()
