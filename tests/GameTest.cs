@@ -25,6 +25,7 @@ public abstract class GameTest
 		CsDefines._play_time = 0;
 		CsDefines._isPurchasedSkill = new bool[8];
 		CsDefines.language = CsDefines.LANGUAGE.Englsih;
+		CsDefines._isMusic = CsDefines._isSfx = true;
 		CsDefines.data = new CData(true);
 		Everyplay.StopRecording();
 		UnityEngine.Random.seed = 7;
