@@ -10,10 +10,17 @@ public class CsArrow : MonoBehaviour
 
 	void Update ()
 	{
-		transform.Translate(Vector3.right * Mathf.Sign(transform.localScale.x) * Time.deltaTime * _speed);
-		// Gone past the arena's edge.
-		if(Mathf.Abs(transform.position.x) > 0.7f)
-			Destroy(gameObject);
+		Fly(this, _speed);
+	}
+
+	/// <summary>
+	/// Moves a missile the way its x scale faces; past the arena's edge it is gone.
+	/// </summary>
+	public static void Fly (MonoBehaviour missile, float speed)
+	{
+		missile.transform.Translate(Vector3.right * Mathf.Sign(missile.transform.localScale.x) * Time.deltaTime * speed);
+		if(Mathf.Abs(missile.transform.position.x) > 0.7f)
+			Destroy(missile.gameObject);
 	}
 
 	void OnTriggerEnter2D (Collider2D col)

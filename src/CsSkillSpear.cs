@@ -10,10 +10,7 @@ public class CsSkillSpear : MonoBehaviour
 
 	void Update ()
 	{
-		transform.Translate(Vector3.right * Mathf.Sign(transform.localScale.x) * Time.deltaTime * _speed);
-		// Gone past the arena's edge.
-		if(Mathf.Abs(transform.position.x) > 0.7f)
-			Destroy(gameObject);
+		CsArrow.Fly(this, _speed);
 	}
 
 	void OnTriggerEnter2D (Collider2D col)

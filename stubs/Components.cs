@@ -118,7 +118,8 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		public static int NameToLayer(string layerName) { return layerName == "UI" ? 5 : 0; }
+		/// <summary>Only the Default layer is asked for.</summary>
+		public static int NameToLayer(string layerName) { return 0; }
 	}
 
 	/// <summary>Kept in memory; Save writes them to $XDG_CONFIG_HOME (default ~/.config)/unity3d/prefs.json.</summary>
