@@ -36,7 +36,6 @@ namespace UnityEngine
 		public Transform transform { get; }
 		public GameObject gameObject { get { return this; } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public bool activeSelf { get { return _active; } }
 		internal bool activeInHierarchy { get { return _active && (transform._parent == null || transform._parent.gameObject.activeInHierarchy); } }
 
 		public GameObject(string name)

@@ -80,7 +80,6 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1;
 		public static float deltaTime { get; internal set; }
-		public static float time { get { return (float)Player._time; } }
 	}
 
 	public enum KeyCode { Escape, Home }
