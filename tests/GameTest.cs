@@ -7,8 +7,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts as a first launch would: no saved keys, an English system, no phone platform and
-/// the game's statics at their start values. Console output is kept in Output.
+/// Each test starts as a first launch would: no saved keys, an English system, no phone platform,
+/// the game's statics at their start values and sound on, as the title sets it at a first launch.
+/// Console output is kept in Output.
 /// </summary>
 public abstract class GameTest
 {
