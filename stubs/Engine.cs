@@ -282,7 +282,7 @@ namespace UnityEngine
 			Resume(true);
 			foreach (Object o in _destroy.ToArray())
 			{
-				if (o is GameObject go) { if (go.transform._parent != null) go.transform._parent._children.Remove(go.transform); Kill(go); }
+				if (o is GameObject go) Kill(go);
 				else if (o is Component c) { c._destroyed = true; c._go._components.Remove(c); }
 				else o._destroyed = true;
 			}
@@ -292,6 +292,7 @@ namespace UnityEngine
 
 		static void Kill(GameObject go)
 		{
+			go.transform._parent?._children.Remove(go.transform);
 			foreach (GameObject child in Tree(go)) { child._destroyed = true; child._components.ForEach(c => c._destroyed = true); _objects.Remove(child); }
 		}
 
