@@ -2,17 +2,20 @@ using UnityEngine;
 using GoogleMobileAds.Api;
 
 public class CsAdmobInst : MonoBehaviour {
+	private InterstitialAd interstitial;
 
 	public void Show () {
 		string adUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
-		InterstitialAd interstitial = new InterstitialAd(adUnitId);
-		AdRequest request = new AdRequest.Builder().Build();
-		interstitial.LoadAd(request);
-		
-		// LoadAd runs asynchronously, so the ad is shown only if it happens to be loaded already.
-		if (interstitial.IsLoaded())
+		// The previous interstitial is destroyed before a new one takes its place.
+		if (interstitial != null)
 		{
-			interstitial.Show();
+			interstitial.Destroy();
 		}
+		interstitial = new InterstitialAd(adUnitId);
+		AdRequest request = new AdRequest.Builder().Build();
+		
+		// LoadAd runs asynchronously, so the ad is shown when it reports that it has loaded.
+		interstitial.OnAdLoaded += (sender, args) => ((InterstitialAd)sender).Show();
+		interstitial.LoadAd(request);
 	}
 }

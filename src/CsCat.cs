@@ -88,9 +88,9 @@ public class CsCat : MonoBehaviour
 
         UpdateHp();
 
-        // Regen and Action loop for the object's lifetime. Action skips attacking only while HP is
-        // at or below zero.
-        StartCoroutine(Regen(_gm._delay_for_recuperative));
+        // Regen loops until death, by name so that UpdateHp can stop it, and Action for the
+        // object's lifetime. Action skips attacking only while HP is at or below zero.
+        StartCoroutine("Regen", _gm._delay_for_recuperative);
 
         UpdateSpeed();
 
@@ -179,7 +179,7 @@ public class CsCat : MonoBehaviour
         // The first regen happens at once, and each later one starts a new coroutine after the
         // delay.
         yield return (new WaitForSeconds(delay));
-        StartCoroutine(Regen(delay));
+        StartCoroutine("Regen", delay);
     }
 
     IEnumerator Action(float delay)
@@ -205,6 +205,7 @@ public class CsCat : MonoBehaviour
         if (_hp <= 0 && !_isDead)
         {
             _anim.SetTrigger("tDie");
+            StopCoroutine("Regen");
             DieCharacter();
         }
         _hp_bar.GetComponent<SpriteRenderer>().color =
@@ -343,6 +344,14 @@ public class CsCat : MonoBehaviour
 
     public void Debuff()
     {
+        // A debuff still running is ended first, so its amounts and effect are given back before
+        // new ones are taken.
+        if (_debuff != null)
+        {
+            CancelInvoke("TerminateDebuff");
+            TerminateDebuff();
+        }
+
         // The removed amounts are stored so TerminateDebuff can add back exactly what was taken.
         // The int casts truncate toward zero.
         _debuff_str = (int)(_str * CsDefines.debuff_status[0]);

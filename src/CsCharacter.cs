@@ -76,7 +76,7 @@ public class CsCharacter : MonoBehaviour
 
 		UpdateHp();
 
-		StartCoroutine(Regen(_gm._delay_for_recuperative));
+		StartCoroutine("Regen", _gm._delay_for_recuperative);
 
 		UpdateSpeed();
 		StartCoroutine(Action(_spd_action));
@@ -189,8 +189,8 @@ public class CsCharacter : MonoBehaviour
 			startRand = _csEnemy._league - 1;
 		}
 
-		// League 7 and up always draws from 5..7. Below that the end is league - 2, which is below
-		// the start for every league under 7, e.g. league 3 gives Range(2, 1).
+		// League 7 and up always draws from 5..7. Below that it draws from league - 1 to league + 1,
+		// e.g. league 3 gives Range(2, 5).
 		if(_csEnemy._league >= 7)
 		{
 			endRand = 8;
@@ -198,7 +198,7 @@ public class CsCharacter : MonoBehaviour
 		}
 		else
 		{
-			endRand = _csEnemy._league - 2;
+			endRand = _csEnemy._league + 2;
 		}
 
 		// The same index picks helm, armour and the sword's shield, so they always match.
@@ -745,13 +745,13 @@ public class CsCharacter : MonoBehaviour
 
 	public void Debuff()
 	{
+		StopCoroutine("TerminateDebuff");
 		StartCoroutine("TerminateDebuff");
 	}
 
 	/// <summary>
 	/// Running it again while a debuff is active first gives back the old reduction, so reductions
-	/// never stack. The earlier coroutine is not stopped, so its own restore at 7 seconds still
-	/// runs.
+	/// never stack. Debuff stops the earlier coroutine, so only the latest restore runs.
 	/// </summary>
 	IEnumerator TerminateDebuff()
 	{
@@ -917,9 +917,8 @@ public class CsCharacter : MonoBehaviour
 
 	private void InvokeDamagedAble()
 	{
-		// CancelInvoke with no arguments also cancels every other pending Invoke on this
-		// component, including the archer's SetMovableFalse.
-		CancelInvoke();
+		// Only this method's pending calls are cancelled, so the archer's SetMovableFalse still runs.
+		CancelInvoke("InvokeDamagedAble");
 		_isDamagedable = true;
 	}
 }

@@ -188,7 +188,7 @@ public class CsGM : MonoBehaviour {
 
         StartCoroutine("MakeEnemy",_delay_for_make_enemy);
         StartCoroutine("TicToc", 1);
-        UpdateLeague();
+        UpdateLeague(false);
         UpdateDebtLabel();
         UpdateEnemiesLabel();
         UpdateRepay();             //repay의 비용을 라벨에 노출
@@ -565,6 +565,8 @@ public class CsGM : MonoBehaviour {
         // with the congratulations ending.
         if (_isRetireable) {
             _btn_repay.collider.enabled = false;
+            // The disabled button gets no release, so the hold ends here.
+            _isPressedBtnRepay = false;
             GameOver();
             return;
         }
@@ -577,8 +579,10 @@ public class CsGM : MonoBehaviour {
 
         }
         // Any payment beyond the remaining debt comes back as gold. Clearing the debt stops the
-        // countdown and interest coroutines for good.
+        // countdown and interest coroutines for good, and ends the hold, so retiring takes a new
+        // press.
         if (_debt >= 0 && !_isRetireable) {
+            _isPressedBtnRepay = false;
             _am.PlaySFX(CsDefines.SFXList.REPAY);
             _clock.transform.localScale = new Vector2((float)(.87f), 0.5f);
             _csHero._gold += _debt;
@@ -665,7 +669,7 @@ public class CsGM : MonoBehaviour {
 
     }
 
-    void UpdateLeague() {
+    void UpdateLeague(bool isCharged = true) {
         _am.PlaySFX(CsDefines.SFXList.BUTTON);
         if(_tier_champ>0)
             _label_league.text = (CsDefines.LEAGUES)_league + " " + _tier_champ + " league";
@@ -677,8 +681,8 @@ public class CsGM : MonoBehaviour {
         // pay out at the new rate.
         DisappearAllEnemy();
         // Changing league costs gold: league 3 at tier 0 costs 3*30*3 = 270, and league 0 is free.
-        // Start also calls this, so the charge applies when the scene opens.
-        _csHero._gold -= _league * 30 * (_league + _tier_champ);
+        // Start shows the league without charging for it.
+        if (isCharged) _csHero._gold -= _league * 30 * (_league + _tier_champ);
         _csHero.UpdateGoldLabel();
         if (_league <= 0) {
             _prohibit_leagueDown.SetActive(true);

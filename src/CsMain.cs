@@ -84,9 +84,9 @@ public class CsMain : MonoBehaviour
 				CsDefines.language = CsDefines.LANGUAGE.Japanese;
 			}
 
-			// An English system language overrides the stored choice on every launch and hides the
-			// language button.
-			if(Application.systemLanguage == SystemLanguage.English) {
+			// A system language other than Korean or Japanese sets English on every launch and hides
+			// the language button, as on the first launch.
+			if(Application.systemLanguage != SystemLanguage.Korean && Application.systemLanguage != SystemLanguage.Japanese) {
 				CsDefines.language = CsDefines.LANGUAGE.Englsih;
 				_lbl_lang.gameObject.SetActive(false);
 			}
@@ -97,7 +97,7 @@ public class CsMain : MonoBehaviour
 
 	/// <summary>
 	/// Toggles between the system language and English. Enum.Parse throws ArgumentException when
-	/// the system language name has no LANGUAGE member.
+	/// the system language name has no LANGUAGE member, so the button is hidden on such systems.
 	/// </summary>
 	void BtnLanguage ()
 	{

@@ -24,16 +24,17 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { }
 		public void Show() { Console.WriteLine("ad: admob banner shown"); }
 		public void Hide() { Console.WriteLine("ad: admob banner hidden"); }
+		public void Destroy() { Console.WriteLine("ad: admob banner destroyed"); }
 	}
 
-	/// <summary>Loads at once here, so IsLoaded answers whether LoadAd was called.</summary>
+	/// <summary>Loads at once here: LoadAd reports the load before it returns.</summary>
 	public class InterstitialAd
 	{
-		bool _loaded;
+		public event EventHandler<EventArgs> OnAdLoaded;
 		public InterstitialAd(string adUnitId) { }
-		public void LoadAd(AdRequest request) { _loaded = true; }
-		public bool IsLoaded() { return _loaded; }
+		public void LoadAd(AdRequest request) { OnAdLoaded?.Invoke(this, EventArgs.Empty); }
 		public void Show() { Console.WriteLine("ad: admob interstitial shown"); }
+		public void Destroy() { }
 	}
 }
 

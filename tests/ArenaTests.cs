@@ -24,7 +24,7 @@ public class ArenaTests : GameTest
 		Assert.Equal("+ 121", Text("btn_str"));
 		Assert.Equal("-500", Text("hud_debt"));
 		Assert.Equal("BRONZE league", Text("label_league"));
-		Assert.Equal((1234 - 2 * 30 * 2).ToString(), Text("hud_gold"));
+		Assert.Equal("1234", Text("hud_gold"));
 	}
 
 	[Fact]
@@ -129,13 +129,15 @@ public class ArenaTests : GameTest
 		data._debt = -150;
 		Arena(data);
 		Player.Touch("btn_debt", true);
-		Wait(0.4f);
+		Wait(0.6f);
+		Assert.False(Shown("lbl_gameover"));
 		Player.Touch("btn_debt", false);
 		Assert.Equal(0, GM._debt);
 		Assert.Equal("retire", Text("btn_debt"));
 		Player.Touch("btn_debt", true);
-		Wait(0.2f);
+		Wait(1);
 		Assert.Equal("Congratulations!", Text("lbl_gameover"));
+		Assert.Equal(30, CsDefines._play_time);
 		Assert.False(Get<Camera>("camera").GetComponent<GrayscaleEffect>().enabled);
 	}
 

@@ -13,6 +13,21 @@ public class FightRuleTests : GameTest
 		return Enemies.First(e => e.GetComponent<CsCharacter>()).GetComponent<CsCharacter>();
 	}
 
+	/// <summary>A cat on a full field, sent in by the arena; the hero strikes nothing and can't die.</summary>
+	static CsCat Cat()
+	{
+		CData data = new CData(true);
+		data._max_hp = data._hp = 1000000;
+		data._cur_enemies = 10;
+		Fighter(data);
+		while (!Enemies.Any(e => e.GetComponent<CsCat>()))
+		{
+			if (Enemies.Length == 10) GM.DisappearAllEnemy();
+			Wait(0.5f);
+		}
+		return Enemies.First(e => e.GetComponent<CsCat>()).GetComponent<CsCat>();
+	}
+
 	[Fact]
 	public void PrizesForArmourDropsAndKillsGrowWithLeagueAndTierAndDoubleForCatsAndSkills()
 	{
@@ -90,5 +105,53 @@ public class FightRuleTests : GameTest
 		Hero._csChar._hp = 45;
 		Wait(1);
 		Assert.Equal(50, Hero._csChar._hp);
+	}
+
+	[Fact]
+	public void ACatThatDiesRegainsNoHealth()
+	{
+		CsCat cat = Cat();
+		cat.Damaged(cat._hp, false, null);
+		Wait(1.05f);
+		Assert.True(cat._hp <= 0);
+	}
+
+	[Fact]
+	public void ARoarRenewedBeforeItEndsGivesEachStatBackOnce()
+	{
+		CsCat cat = Cat();
+		CsCharacter fighter = Enemies.First(e => e.GetComponent<CsCharacter>()).GetComponent<CsCharacter>();
+		System.Func<int[]> stats = () => new[] { fighter._str, fighter._dex, fighter._speed, fighter._regen, fighter._critical_damage, fighter._chance,
+			cat._str, cat._dex, cat._speed, cat._regen, cat._critical_damage, cat._chance };
+		int[] before = stats();
+		Hero.AfterSkillRoar();
+		Wait(1);
+		Hero.AfterSkillRoar();
+		Wait(7.5f);
+		Assert.Equal(before, stats());
+	}
+
+	[Fact]
+	public void AnArcherHitWhileWalkingInStillStopsToShoot()
+	{
+		CsCharacter fighter = Fighter();
+		fighter.Invoke("SetMovableFalse", 2.5f);
+		GameObject slash = (GameObject)Resources.Load("Prefabs/slash");
+		slash.GetComponent<CsSlash>()._str = 1;
+		Object.Instantiate(slash, fighter.transform.position, Quaternion.identity);
+		Wait(2.6f);
+		Assert.Contains("1", PopUps("damageLabel"));
+		Assert.False(fighter._isMovable);
+	}
+
+	[Fact]
+	public void HelmAndArmourComeFromTheLeaguesTiers()
+	{
+		CsCharacter fighter = Fighter();
+		for (int i = 0; i < 20; i++)
+		{
+			fighter.SwapTextures();
+			Assert.Matches("helm_[01]$", fighter._p_helm.sprite.name);
+		}
 	}
 }

@@ -137,6 +137,10 @@ public class TitleTests : GameTest
 		Launch("EndingScene");
 		Wait(0.1f);
 		Assert.Contains("ad: CBUIManager shown", Output.ToString());
+		CsAdmob banner = new GameObject("banner").AddComponent<CsAdmob>();
+		banner.Show();
+		banner.Show();
+		Assert.Contains("ad: admob banner destroyed", Output.ToString());
 		new GameObject("interstitial").AddComponent<CsAdmobInst>().Show();
 		Assert.Contains("ad: admob interstitial shown", Output.ToString());
 	}
