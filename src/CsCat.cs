@@ -102,7 +102,7 @@ public class CsCat : MonoBehaviour
     {
         // Attack interval in seconds. Speed 24 gives (250 - 30) * 0.01 = 2.2 s, speed 10 gives
         // 2.375 s; it reaches zero or below once speed is 200 or more.
-        _spd_action = (250f - ((float)_speed * 1.25f)) * 0.01f;
+        _spd_action = (250f - (_speed * 1.25f)) * 0.01f;
 
         // Move speed grows 0.004 per speed point, so speed 24 gives 0.246 units per second.
         _spd_move = 0.15f + (_speed * 0.004f);

@@ -561,7 +561,7 @@ public class CsCharacter : MonoBehaviour
 			}
 
 			// Contact range widens with fighter count: 3 fighters gives 0.08 + 0.009 = 0.089.
-			if(Mathf.Abs(gameObject.transform.position.x - _targetEnemy.transform.position.x) < 0.08f + (float)_count_enemy * 0.003f)
+			if(Mathf.Abs(gameObject.transform.position.x - _targetEnemy.transform.position.x) < 0.08f + _count_enemy * 0.003f)
 			{
 				_isNearEnemy = true;
 
@@ -895,9 +895,7 @@ public class CsCharacter : MonoBehaviour
 					                   col.GetComponent<CsSlash>()._str *
 					                   col.GetComponent<CsSlash>()._critical_damage * 0.1f) * (1.75f));
 
-					int rnd = Random.Range(0,25);
-
-					if(col.GetComponent<CsSlash>()._chance - _chance >= rnd )
+					if(col.GetComponent<CsSlash>()._chance - _chance >= Random.Range(0, 25))
 					{
 						// Critical
 						Damaged(dmg, true, _hero);

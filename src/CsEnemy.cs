@@ -47,7 +47,7 @@ public class CsEnemy : MonoBehaviour
 			_csCat._hp = (int)(seed * 3f);
 			_csCat._max_hp = (int)(seed * (3f));
 			_csCat._str = (int)(seed * 0.75f);
-			_csCat._dex = (int)(seed);
+			_csCat._dex = seed;
 			_csCat._chance = (int)(seed * 1.5f);
 			_csCat._critical_damage = (int)(seed * 0.75f);
 			_csCat._speed = (int)(seed * 0.9f);
@@ -61,8 +61,8 @@ public class CsEnemy : MonoBehaviour
 				_csChar._hp = (int)(seed * (3.5f));
 				_csChar._max_hp = (int)(seed * (3.5f));
 				_csChar._str = (int)(seed * 0.4f);
-				_csChar._dex = (int)(seed);
-				_csChar._chance = (int)(seed);
+				_csChar._dex = seed;
+				_csChar._chance = seed;
 				_csChar._critical_damage = (int)(seed * 0.5f);
 				_csChar._speed = (int)(seed * 0.35f);
 				_csChar._regen = (int)(seed * 0.35f);
@@ -73,7 +73,7 @@ public class CsEnemy : MonoBehaviour
 				_csChar._hp = (int)(seed * (2f));
 				_csChar._max_hp = (int)(seed * (2f));
 				_csChar._str = (int)(seed * 0.35f);
-				_csChar._dex = (int)(seed);
+				_csChar._dex = seed;
 				_csChar._chance = (int)(seed * 2f);
 				_csChar._critical_damage = (int)(seed * 0.75f);
 				_csChar._speed = (int)(seed * 0.45f);
@@ -82,12 +82,12 @@ public class CsEnemy : MonoBehaviour
 			else if(_csChar._class == 2)
 			{
 				// bow
-				_csChar._hp = (int)(seed);
-				_csChar._max_hp = (int)(seed);
-				_csChar._str = (int)(seed);
-				_csChar._dex = (int)(seed);
-				_csChar._chance = (int)(seed);
-				_csChar._critical_damage = (int)(seed);
+				_csChar._hp = seed;
+				_csChar._max_hp = seed;
+				_csChar._str = seed;
+				_csChar._dex = seed;
+				_csChar._chance = seed;
+				_csChar._critical_damage = seed;
 				_csChar._speed = (int)(seed * 0.15f);
 				_csChar._regen = (int)(seed * 0.5f);
 			}

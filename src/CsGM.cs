@@ -584,7 +584,7 @@ public class CsGM : MonoBehaviour {
         if (_debt >= 0 && !_isRetireable) {
             _isPressedBtnRepay = false;
             _am.PlaySFX(CsDefines.SFXList.REPAY);
-            _clock.transform.localScale = new Vector2((float)(.87f), 0.5f);
+            _clock.transform.localScale = new Vector2(.87f, 0.5f);
             _csHero._gold += _debt;
             _repay = 0;
             _debt = 0;
@@ -618,8 +618,8 @@ public class CsGM : MonoBehaviour {
     #region Make Enemy
 
     IEnumerator MakeEnemy(float delay) {
-        float rr = UnityEngine.Random.Range(0, 2.0f)+_delay_for_make_enemy;
-        yield return new WaitForSeconds(rr);
+        float nextDelay = UnityEngine.Random.Range(0, 2.0f)+_delay_for_make_enemy;
+        yield return new WaitForSeconds(nextDelay);
         // A new enemy is made only while fewer than the chosen count are on the field. Either way
         // the loop reschedules itself after a random extra 0 to 2 seconds.
         if (_count_enemies < _cur_enemies) {
@@ -665,7 +665,7 @@ public class CsGM : MonoBehaviour {
             if (_cnt_layer >= 10) _cnt_layer = 0;
         }
 
-        StartCoroutine("MakeEnemy", rr);
+        StartCoroutine("MakeEnemy", nextDelay);
 
     }
 
