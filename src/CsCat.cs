@@ -102,13 +102,13 @@ public class CsCat : MonoBehaviour
     {
         // Attack interval in seconds. Speed 24 gives (250 - 30) * 0.01 = 2.2 s, speed 10 gives
         // 2.375 s; it reaches zero or below once speed is 200 or more.
-        _spd_action = (250f - (_speed * 1.25f)) * 0.01f;
+        _spd_action = (250f - (_speed * CsDefines.spd_coef_action)) * 0.01f;
 
         // Move speed grows 0.004 per speed point, so speed 24 gives 0.246 units per second.
-        _spd_move = 0.15f + (_speed * 0.004f);
+        _spd_move = 0.15f + (_speed * CsDefines.spd_coef_move);
 
         //. 24:1.24 | 10:1.1
-        _spd_ani = 1f + (_speed * 0.01f);
+        _spd_ani = 1f + (_speed * CsDefines.spd_coef_ani);
     }
 
     void SetTagEnemy()
@@ -312,11 +312,11 @@ public class CsCat : MonoBehaviour
 
             // Random.Range(0, 25) on ints returns 0 to 24, so a chance difference of 24 or more
             // always crits and a negative difference never does.
-            if (_chance - _targetEnemy.GetComponent<CsCharacter>()._chance >= UnityEngine.Random.Range(0, 25))
+            if (_chance - _targetEnemy.GetComponent<CsCharacter>()._chance >= UnityEngine.Random.Range(0, CsDefines.max_criteria))
             {
                 // Critical damage adds _critical_damage tenths of _str, truncated. _str 10 with
                 // _critical_damage 15 gives 10 + 15 = 25.
-                int critical = _str + ((int)((_str * _critical_damage) * 0.1f));
+                int critical = _str + ((int)((_str * _critical_damage) * CsDefines.critical_percent));
                 _targetEnemy.GetComponent<CsCharacter>().Damaged(critical, true, gameObject);
             }
             else
@@ -376,7 +376,7 @@ public class CsCat : MonoBehaviour
 
         // The debuff lasts 7 s, and UpdateSpeed runs on both ends so the attack and move timings
         // follow the changed _speed.
-        Invoke("TerminateDebuff", 7.0f);
+        Invoke("TerminateDebuff", CsDefines.duration_roar);
         UpdateSpeed();
     }
 
@@ -427,9 +427,9 @@ public class CsCat : MonoBehaviour
             // The same crit formula as the cat's own attack, read from the hero's CsSlash.
             int damage = col.GetComponent<CsSlash>()._str
                          + ((int)(col.GetComponent<CsSlash>()._str
-                * (col.GetComponent<CsSlash>()._critical_damage * 0.1f)));
+                * (col.GetComponent<CsSlash>()._critical_damage * CsDefines.critical_percent)));
 
-            if (col.GetComponent<CsSlash>()._chance - _chance >= UnityEngine.Random.Range(0, 25))
+            if (col.GetComponent<CsSlash>()._chance - _chance >= UnityEngine.Random.Range(0, CsDefines.max_criteria))
             {
                 Damaged(damage, true, _hero);
             }
@@ -451,16 +451,16 @@ public class CsCat : MonoBehaviour
             // critical
             int damage = Mathf.CeilToInt((col.GetComponent<CsSlash>()._str
                                           + ((int)(col.GetComponent<CsSlash>()._str
-                                                     * (col.GetComponent<CsSlash>()._critical_damage * 0.1f))))
-                                         * 1.25f);
+                                                     * (col.GetComponent<CsSlash>()._critical_damage * CsDefines.critical_percent))))
+                                         * CsDefines.smite_percent);
 
-            if (col.GetComponent<CsSlash>()._chance - _chance >= UnityEngine.Random.Range(0, 25))
+            if (col.GetComponent<CsSlash>()._chance - _chance >= UnityEngine.Random.Range(0, CsDefines.max_criteria))
             {
                 Damaged(damage, true, _hero);
             }
             else
             {
-                Damaged(Mathf.CeilToInt(col.GetComponent<CsSlash>()._str * 1.25f), false, _hero);
+                Damaged(Mathf.CeilToInt(col.GetComponent<CsSlash>()._str * CsDefines.smite_percent), false, _hero);
             }
 
             _isDamagedable = false;
@@ -474,16 +474,16 @@ public class CsCat : MonoBehaviour
             // critical
             int damage = UnityEngine.Mathf.CeilToInt((col.GetComponent<CsSlash>()._str
                                                       + ((int)(col.GetComponent<CsSlash>()._str
-                                                                 * (col.GetComponent<CsSlash>()._critical_damage * 0.1f))))
-                                                     * 1.75f);
+                                                                 * (col.GetComponent<CsSlash>()._critical_damage * CsDefines.critical_percent))))
+                                                     * CsDefines.charge_percent);
 
-            if (col.GetComponent<CsSlash>()._chance - _chance >= UnityEngine.Random.Range(0, 25))
+            if (col.GetComponent<CsSlash>()._chance - _chance >= UnityEngine.Random.Range(0, CsDefines.max_criteria))
             {
                 Damaged(damage, true, _hero);
             }
             else
             {
-                Damaged(Mathf.CeilToInt(col.GetComponent<CsSlash>()._str * 1.75f), false, _hero);
+                Damaged(Mathf.CeilToInt(col.GetComponent<CsSlash>()._str * CsDefines.charge_percent), false, _hero);
             }
 
             _isDamagedable = false;

@@ -98,9 +98,9 @@ public class CsCharacter : MonoBehaviour
 	{
 		// Action delay in seconds shrinks as speed grows: speed 40 gives (250 - 50) * 0.01 = 2.0s,
 		// and speed 200 gives 0, so higher speeds make it zero or negative.
-		_spd_action = (250 - _speed * 1.25f) * 0.01f;
-		_spd_move = (0.065f) + (_speed * 0.004f);
-		_spd_ani = (1f) + (_speed * 0.01f);
+		_spd_action = (250 - _speed * CsDefines.spd_coef_action) * 0.01f;
+		_spd_move = (0.065f) + (_speed * CsDefines.spd_coef_move);
+		_spd_ani = (1f) + (_speed * CsDefines.spd_coef_ani);
 	}
 
 	public void SwapTextures()
@@ -384,7 +384,7 @@ public class CsCharacter : MonoBehaviour
 	private void PrizeUnarmed()
 	{
 		// Worked example: league 2, tier 1, charisma 10 gives ceil(0.2 * 4 * 10) = 8.
-		int prize = Mathf.CeilToInt(0.2f * (_csEnemy._league + _csEnemy._tier + 1) * _csEnemy._hero.GetComponent<CsCharacter>()._charisma);
+		int prize = Mathf.CeilToInt(CsDefines.prize_by_unarmed_percent * (_csEnemy._league + _csEnemy._tier + 1) * _csEnemy._hero.GetComponent<CsCharacter>()._charisma);
 		_gm.Prize(prize, gameObject);
 	}
 
@@ -681,10 +681,10 @@ public class CsCharacter : MonoBehaviour
 						// The crit roll is Range(0, 25), which gives 0..24. A chance edge of 24 or
 						// more always crits, and an edge of 0 crits 1 time in 25. A crit with
 						// critical_damage 5 and str 10 deals 10 + 5 = 15.
-						if((_chance - _targetEnemy.GetComponent<CsCharacter>()._chance) >= Random.Range(0, 25))
+						if((_chance - _targetEnemy.GetComponent<CsCharacter>()._chance) >= Random.Range(0, CsDefines.max_criteria))
 						{
 							// critical hit
-							int dmg = _str + (int)(_str * _critical_damage * 0.1f);
+							int dmg = _str + (int)(_str * _critical_damage * CsDefines.critical_percent);
 							_targetEnemy.GetComponent<CsCharacter>().Damaged(dmg, true, gameObject);
 						}
 						else
@@ -701,7 +701,7 @@ public class CsCharacter : MonoBehaviour
 	{
 		// Only sword fighters can dodge, and only attacks that carry a CsCharacter attacker.
 		// Whirlwind passes null, so it can never be dodged.
-		if(attacker && attacker.GetComponent<CsCharacter>() && _class == 0 /*sword attack*/ && _dex - attacker.GetComponent<CsCharacter>()._dex >= Random.Range(0, 25))
+		if(attacker && attacker.GetComponent<CsCharacter>() && _class == 0 /*sword attack*/ && _dex - attacker.GetComponent<CsCharacter>()._dex >= Random.Range(0, CsDefines.max_criteria))
 		{
 			// 회피 성공
 			_gm._am.PlaySFX(CsDefines.SFXList.GUARD);
@@ -797,7 +797,7 @@ public class CsCharacter : MonoBehaviour
 		UpdateSpeed();
 
 		// wait for seconds
-		yield return new WaitForSeconds(7);
+		yield return new WaitForSeconds(CsDefines.duration_roar);
 
 		// recover to orig status
 		// debuff_status;		// str, dex, speed, regen, critical, chance
@@ -845,8 +845,8 @@ public class CsCharacter : MonoBehaviour
 
 					_csEnemy._isSkilledLastAttack = false;
 
-					int dmg = col.GetComponent<CsSlash>()._str + (int)(col.GetComponent<CsSlash>()._str * col.GetComponent<CsSlash>()._critical_damage * 0.1f);
-					if((col.GetComponent<CsSlash>()._chance - _chance) >= Random.Range(0, 25))
+					int dmg = col.GetComponent<CsSlash>()._str + (int)(col.GetComponent<CsSlash>()._str * col.GetComponent<CsSlash>()._critical_damage * CsDefines.critical_percent);
+					if((col.GetComponent<CsSlash>()._chance - _chance) >= Random.Range(0, CsDefines.max_criteria))
 					{
 						// Critical
 						Damaged(dmg, true, _hero);
@@ -871,15 +871,15 @@ public class CsCharacter : MonoBehaviour
 					// critical hit 1.25f---------------
 					int dmg = Mathf.CeilToInt((col.GetComponent<CsSlash>()._str +
 					                   col.GetComponent<CsSlash>()._str *
-					                   col.GetComponent<CsSlash>()._critical_damage * 0.1f) * (1.25f));
-					if((col.GetComponent<CsSlash>()._chance - _chance) >= Random.Range(0, 25))
+					                   col.GetComponent<CsSlash>()._critical_damage * CsDefines.critical_percent) * (CsDefines.smite_percent));
+					if((col.GetComponent<CsSlash>()._chance - _chance) >= Random.Range(0, CsDefines.max_criteria))
 					{
 						// Critical
 						Damaged(dmg, true, _hero);
 					}
 					else
 					{
-						Damaged(Mathf.CeilToInt(col.GetComponent<CsSlash>()._str * 1.25f), false, _hero);
+						Damaged(Mathf.CeilToInt(col.GetComponent<CsSlash>()._str * CsDefines.smite_percent), false, _hero);
 					}
 					// -----------
 					_isDamagedable = false;
@@ -893,16 +893,16 @@ public class CsCharacter : MonoBehaviour
 					// critical hit 1.75f---------------
 					int dmg = Mathf.CeilToInt((col.GetComponent<CsSlash>()._str +
 					                   col.GetComponent<CsSlash>()._str *
-					                   col.GetComponent<CsSlash>()._critical_damage * 0.1f) * (1.75f));
+					                   col.GetComponent<CsSlash>()._critical_damage * CsDefines.critical_percent) * (CsDefines.charge_percent));
 
-					if(col.GetComponent<CsSlash>()._chance - _chance >= Random.Range(0, 25))
+					if(col.GetComponent<CsSlash>()._chance - _chance >= Random.Range(0, CsDefines.max_criteria))
 					{
 						// Critical
 						Damaged(dmg, true, _hero);
 					}
 					else
 					{
-						Damaged(Mathf.CeilToInt(col.GetComponent<CsSlash>()._str * 1.75f), false, _hero);
+						Damaged(Mathf.CeilToInt(col.GetComponent<CsSlash>()._str * CsDefines.charge_percent), false, _hero);
 					}
 					// -----------
 					_isDamagedable = false;

@@ -30,23 +30,22 @@ public struct CData
 
 	public CData(bool isNew = true)  
 	{
-		_max_hp = 50;
-		_hp = 50;
-		_str = 10;
-		_dex = 10;
-		_regen = 10;
-		_chance = 10;
-		_critical_damage = 10;
-		_speed = 10;
-		_charisma = 10;
-		_gold = 5000;
+		_max_hp = CsDefines.init_max_hp;
+		_hp = CsDefines.init_hp;
+		_str = CsDefines.init_str;
+		_dex = CsDefines.init_dex;
+		_regen = CsDefines.init_regen;
+		_chance = CsDefines.init_chance;
+		_critical_damage = CsDefines.init_critical_damage;
+		_speed = CsDefines.init_speed;
+		_charisma = CsDefines.init_charisma;
+		_gold = CsDefines.init_gold;
 		// Debt is stored negative, as a balance to climb back up to zero.
-		_debt = -100000;
+		_debt = CsDefines.init_debt;
 		_total_repayment = 0;
-		_league = 0;
-		_tier_champ = 0;
-		_cur_enemies = 3;
-		// Keep these in step with the init constants in CsDefines.
+		_league = CsDefines.init_league;
+		_tier_champ = CsDefines.init_tier_champ;
+		_cur_enemies = CsDefines.init_cur_enemies;
 		_elapse = 0;
 		_isDead = false;
 		_isRepay = false;

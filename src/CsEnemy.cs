@@ -40,7 +40,7 @@ public class CsEnemy : MonoBehaviour
 	{
 		// Worked example: league 2 and tier 1 give a seed of 24, so a sword fighter gets 84 hp and
 		// 9 str.
-		int seed = (6) * (_gm._league + _gm._tier_champ + 1);
+		int seed = CsDefines.stats_by_league * (_gm._league + _gm._tier_champ + 1);
 
 		if(_isCat)
 		{
@@ -107,18 +107,18 @@ public class CsEnemy : MonoBehaviour
 
 		// Worked example: league 2, tier 1, charisma 10 gives (2 + 4) * 2 + 1 = 13, times 10, for
 		// 130.
-		int prize = (1) * ((_league + _tier * 4) * 2 + 1) * _hero.GetComponent<CsCharacter>()._charisma;
+		int prize = CsDefines.prize * ((_league + _tier * 4) * 2 + 1) * _hero.GetComponent<CsCharacter>()._charisma;
 		if(_isCat)
 		{
 			// The multiplier is rounded up, so a cat pays 2x and a skill kill also pays 2x, not
 			// 1.75 or 1.25.
-			prize *= Mathf.CeilToInt((1) * 1.75f);
+			prize *= Mathf.CeilToInt(CsDefines.prize * CsDefines.prize_by_cat_percent);
 		}
 
 		// 적 처치기술로 처치
 		if(_isSkilledLastAttack == true)
 		{
-			prize *= Mathf.CeilToInt((1) * 1.25f);
+			prize *= Mathf.CeilToInt(CsDefines.prize * CsDefines.prize_by_skill_percent);
 			_gm.Acclamation();
 		}
 

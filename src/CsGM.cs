@@ -141,32 +141,32 @@ public class CsGM : MonoBehaviour {
         _isRepay                    = CsDefines.data._isRepay;
         Debug.Log("PlayTime : " + CsDefines._play_time);
         //가격 맞추기
-        for (int stat = 50; stat < _csHeroCharacter._max_hp; stat += _csHero._max_hp_add) {
-            _csHero._max_hp_price = (int)(_csHero._max_hp_price * 1.1f);
+        for (int stat = CsDefines.init_max_hp; stat < _csHeroCharacter._max_hp; stat += _csHero._max_hp_add) {
+            _csHero._max_hp_price = (int)(_csHero._max_hp_price * CsDefines.addition_add_stat);
         }
         
         // The other stats start at a base of 10 and rise by 1 per purchase. Each step truncates,
         // so the result can differ slightly from 1.1^n.
-        for (int stat = 10; stat < _csHeroCharacter._str; stat ++) {
-            _csHero._str_price = (int)(_csHero._str_price * 1.1f);
+        for (int stat = CsDefines.init_str; stat < _csHeroCharacter._str; stat ++) {
+            _csHero._str_price = (int)(_csHero._str_price * CsDefines.addition_add_stat);
         }
-        for (int stat = 10; stat < _csHeroCharacter._dex; stat ++) {
-            _csHero._dex_price = (int)(_csHero._dex_price * 1.1f);
+        for (int stat = CsDefines.init_dex; stat < _csHeroCharacter._dex; stat ++) {
+            _csHero._dex_price = (int)(_csHero._dex_price * CsDefines.addition_add_stat);
         }
-        for (int stat = 10; stat < _csHeroCharacter._regen; stat++) {
-            _csHero._regen_price = (int)(_csHero._regen_price * 1.1f);
+        for (int stat = CsDefines.init_regen; stat < _csHeroCharacter._regen; stat++) {
+            _csHero._regen_price = (int)(_csHero._regen_price * CsDefines.addition_add_stat);
         }
-        for (int stat = 10; stat < _csHeroCharacter._chance; stat++) {
-            _csHero._chance_price = (int)(_csHero._chance_price * 1.1f);
+        for (int stat = CsDefines.init_chance; stat < _csHeroCharacter._chance; stat++) {
+            _csHero._chance_price = (int)(_csHero._chance_price * CsDefines.addition_add_stat);
         }
-        for (int stat = 10; stat < _csHeroCharacter._critical_damage; stat++) {
-            _csHero._critical_damage_price = (int)(_csHero._critical_damage_price * 1.1f);
+        for (int stat = CsDefines.init_critical_damage; stat < _csHeroCharacter._critical_damage; stat++) {
+            _csHero._critical_damage_price = (int)(_csHero._critical_damage_price * CsDefines.addition_add_stat);
         }
-        for (int stat = 10; stat < _csHeroCharacter._speed; stat++) {
-            _csHero._speed_price = (int)(_csHero._speed_price * 1.1f);
+        for (int stat = CsDefines.init_speed; stat < _csHeroCharacter._speed; stat++) {
+            _csHero._speed_price = (int)(_csHero._speed_price * CsDefines.addition_add_stat);
         }
-        for (int stat = 10; stat < _csHeroCharacter._charisma; stat++) {
-            _csHero._charisma_price = (int)(_csHero._charisma_price * 1.1f);
+        for (int stat = CsDefines.init_charisma; stat < _csHeroCharacter._charisma; stat++) {
+            _csHero._charisma_price = (int)(_csHero._charisma_price * CsDefines.addition_add_stat);
         }
         //스킬 구매 여부 불러오기
         for (int i = 0; i < 8; i++) {
@@ -618,7 +618,7 @@ public class CsGM : MonoBehaviour {
     #region Make Enemy
 
     IEnumerator MakeEnemy(float delay) {
-        float nextDelay = UnityEngine.Random.Range(0, 2.0f)+_delay_for_make_enemy;
+        float nextDelay = UnityEngine.Random.Range(0, CsDefines.randomTime_make_enemy)+_delay_for_make_enemy;
         yield return new WaitForSeconds(nextDelay);
         // A new enemy is made only while fewer than the chosen count are on the field. Either way
         // the loop reschedules itself after a random extra 0 to 2 seconds.
@@ -772,7 +772,7 @@ public class CsGM : MonoBehaviour {
         // The int overload of Random.Range returns 0 to 149. The threshold stays below 1 until
         // league 18, so a drop happens only on a roll of 0, a 1 in 150 chance.
         float randomness = UnityEngine.Random.Range(0, 150);
-        if (randomness <=(0.1f + 0.05f * _league)) {
+        if (randomness <=(CsDefines.acclamation_percent + 0.05f * _league)) {
             _am.PlaySFX(CsDefines.SFXList.BRAVO);
             int r = UnityEngine.Random.Range(0, 4);
             GameObject item;

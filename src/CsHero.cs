@@ -189,7 +189,7 @@ public class CsHero : MonoBehaviour
 	{
 		for(int i = 0; i < 8; i++)
 		{
-			_skill_time_later[i] += 1.5f;
+			_skill_time_later[i] += CsDefines.smite_cooldown;
 			if(_skill_time_later[i] > _skill_cooltime[i])
 				_skill_time_later[i] = _skill_cooltime[i];
 		}
@@ -436,7 +436,7 @@ public class CsHero : MonoBehaviour
 	public void UpdateTick()
 	{
 		// 勇者が攻撃する時間apply
-		CsDefines.tick_whirlwind = 0.25f - _csChar._speed * 0.001f;
+		CsDefines.tick_whirlwind = CsDefines.origin_tick_whirlwind - _csChar._speed * 0.001f;
 	}
 
 	/// <summary>
@@ -538,7 +538,7 @@ public class CsHero : MonoBehaviour
 			_csChar._max_hp += _max_hp_add;
 			// The cast truncates the price. Small prices below 10 never grow, since 9 * 1.1 = 9.9
 			// becomes 9.
-			_max_hp_price = (int)(_max_hp_price * 1.1f);
+			_max_hp_price = (int)(_max_hp_price * CsDefines.addition_add_stat);
 
 			// update
 			UpdateStatLabel();
@@ -562,7 +562,7 @@ public class CsHero : MonoBehaviour
 		{
 			_gold -= _speed_price;
 			_csChar._speed += 1;
-			_speed_price = (int)(_speed_price * 1.1f);
+			_speed_price = (int)(_speed_price * CsDefines.addition_add_stat);
 			
 			UpdateStatLabel();
 			UpdateGoldLabel();
@@ -583,7 +583,7 @@ public class CsHero : MonoBehaviour
 		{
 			_gold -= _regen_price;
 			_csChar._regen += 1;
-			_regen_price = (int)(_regen_price * 1.1f);
+			_regen_price = (int)(_regen_price * CsDefines.addition_add_stat);
 
 			UpdateStatLabel();
 			UpdateGoldLabel();
@@ -602,7 +602,7 @@ public class CsHero : MonoBehaviour
 		{
 			_gold -= _str_price;
 			_csChar._str += 1;
-			_str_price = (int)(_str_price * 1.1f);
+			_str_price = (int)(_str_price * CsDefines.addition_add_stat);
 
 			UpdateStatLabel();
 			UpdateGoldLabel();
@@ -621,7 +621,7 @@ public class CsHero : MonoBehaviour
 		{
 			_gold -= _dex_price;
 			_csChar._dex += 1;
-			_dex_price = (int)(_dex_price * 1.1f);
+			_dex_price = (int)(_dex_price * CsDefines.addition_add_stat);
 
 			UpdateStatLabel();
 			UpdateGoldLabel();
@@ -640,7 +640,7 @@ public class CsHero : MonoBehaviour
 		{
 			_gold -= _chance_price;
 			_csChar._chance += 1;
-			_chance_price = (int)(_chance_price * 1.1f);
+			_chance_price = (int)(_chance_price * CsDefines.addition_add_stat);
 
 			UpdateStatLabel();
 			UpdateGoldLabel();
@@ -659,7 +659,7 @@ public class CsHero : MonoBehaviour
 		{
 			_gold -= _critical_damage_price;
 			_csChar._critical_damage += 1;
-			_critical_damage_price = (int)(_critical_damage_price * 1.1f);
+			_critical_damage_price = (int)(_critical_damage_price * CsDefines.addition_add_stat);
 
 			UpdateStatLabel();
 			UpdateGoldLabel();
@@ -678,7 +678,7 @@ public class CsHero : MonoBehaviour
 		{
 			_gold -= _charisma_price;
 			_csChar._charisma += 1;
-			_charisma_price = (int)(_charisma_price * 1.1f);
+			_charisma_price = (int)(_charisma_price * CsDefines.addition_add_stat);
 
 			UpdateStatLabel();
 			UpdateGoldLabel();
@@ -760,7 +760,7 @@ public class CsHero : MonoBehaviour
 			{
 				// 체력 20% 회복
 				// 체력 회복
-				_csChar._hp += (int)(_csChar._max_hp * 0.2f);
+				_csChar._hp += (int)(_csChar._max_hp * CsDefines.heal_percent);
 				// 체력 cap
 				if(_csChar._hp > _csChar._max_hp)
 					_csChar._hp = _csChar._max_hp;
@@ -1174,7 +1174,7 @@ public class CsHero : MonoBehaviour
 
 		// The buff lasts 9 seconds. The cooldown timer runs from the cast, not from the end of the
 		// buff.
-		yield return new WaitForSeconds(9f); // 버서크 (버프) 버틸 시간
+		yield return new WaitForSeconds(CsDefines.duration_berserk); // 버서크 (버프) 버틸 시간
 
 		// 버프 초기화
 		_csChar._str -= _buffed_str;
